@@ -30,9 +30,9 @@ namespace MT0708
         public static Frm集計明細.udtPara取得[] gpara取得明細;
         public static Frm集計明細.udtPara明細[] gpara明細明細;
         public static Frm集計明細.udtParaソート[] gparaソート明細;
-        public static int gintRbnFlag = 1;
+        public static int gintRbnFlag;
         public static DataTable gDBTableM = new DataTable();
-        public static DataTable gdtbMain = new DataTable();
+        public static DataTable gdtbMain;
         public static DataTable gdtbTenpo;
         public static DataTable gdtbBumon;
         public static DataTable gdtbMaker;
@@ -66,6 +66,8 @@ namespace MT0708
             gintIni担当Level = int.Parse(fncIni_Get("担当Level"));
             gobjCommDB = new clsCommDB.mclsCommDB("Host=" + fncIni_Get("HOST") + ";Port=" + fncIni_Get("PORT") + ";Database=" + fncIni_Get("DATABASE")
                 + ";Username=" + fncIni_Get("USER") + ";Password=" + fncIni_Get("PASSWORD"));
+            gintRbnFlag = 1;
+            gdtbMain = new DataTable();
             gdtbTenpo = fncMaster_Get("M_TENPO");
             gdtbBumon = fncMaster_Get("M_BUMON");
             gdtbMaker = fncMaster_Get("M_MAKER");
