@@ -186,5 +186,96 @@ namespace MT0708.Tests
             Frm.CntFP.mcntFPbtnKey[8].PerformClick();
             Assert.True(Frm.IsDisposed);
         }
+
+        [Fact]
+        public void Aggregate_PerDepartment_SumsBoughtAndConsignedApart()
+        {
+            subSignIn("1");
+            Assert.True(fncGet_Exec());
+            Assert.Equal("1-10:7,1-20:1,2-10:4,2-20:5,2-30:1", fncSummary());
+            DataRow drw = ModMT0708_Main.gdtbMain.Rows.Find(new object[] { 1, 10 });
+            Assert.Equal(new object[] { "本店", "食品", 5m, 360m, 570m, 2m, 400m, 600m, 760m, 1170m },
+                new[] { "TNM", "CNM", "KKOSU", "KDKEI", "KUKEI", "IKOSU", "IDKEI", "IUKEI", "DKEI", "UKEI" }.Select(c => drw[c]));
+            Assert.Equal(fncMsg(87), ModMT0708_Main.gdtbMain.Rows.Find(new object[] { 2, 30 })["CNM"]);
+        }
+
+        [Fact]
+        public void Aggregate_PerMaker_WithStocktakeType1_SumsTheSecondQuantity()
+        {
+            subSignIn("1");
+            Frm.rbnメーカー.Checked = true;
+            ModMT0708_Main.gintIni棚卸Type = 1;
+            Assert.True(fncGet_Exec());
+            Assert.Equal("1-100:60,1-200:20,2-100:40,2-200:50,2-300:1", fncSummary());
+            DataRow drw = ModMT0708_Main.gdtbMain.Rows.Find(new object[] { 1, 100 });
+            Assert.Equal(new object[] { "甲社", 4100m, 0m }, new[] { "CNM", "KDKEI", "IKOSU" }.Select(c => drw[c]));
+        }
+
+        /// <summary>Each condition and option label narrows the rows (text boxes "name=value", labels clicked).</summary>
+        [Theory]
+        [InlineData("txt日付From=20261101 txt日付To=20261101", "1-10:5,2-20:5")]
+        [InlineData("lbl入荷日付 txt日付From=20261101 txt日付To=20261130", "1-10:2,1-20:1,2-30:1")]
+        [InlineData("lbl年月 txt日付From=202612 txt日付To=202612", "1-10:2,1-20:1,2-10:4")]
+        [InlineData("txt店舗From=2 txt店舗To=2", "2-10:4,2-20:5,2-30:1")]
+        [InlineData("lbl移動先店舗 txt店舗From=2 txt店舗To=2", "1-10:3")]
+        [InlineData("txt部門From=20 txt部門To=20", "1-20:1,2-20:5")]
+        [InlineData("txtメーカーFrom=200 txtメーカーTo=200", "1-10:2,2-20:5")]
+        [InlineData("txt伝票番号From=503 txt伝票番号To=504", "1-20:1,2-10:4")]
+        [InlineData("lbl特売", "1-10:2,2-10:4")]
+        public void Aggregate_Conditions_NarrowTheRows(string strSet, string strSummary)
+        {
+            subSignIn("1");
+            foreach (string strItem in strSet.Split(' '))
+            {
+                string[] str = strItem.Split('=');
+                if (str.Length == 1)
+                {
+                    subClick(str[0]);
+                }
+                else
+                {
+                    ((TextBox)Member(str[0])).Text = str[1];
+                }
+            }
+            Assert.True(fncGet_Exec());
+            Assert.Equal(strSummary, fncSummary());
+        }
+
+        [Fact]
+        public void YearMonth_CutsTheDayAndPutsBackTheWholeMonth()
+        {
+            subSignIn("1");
+            Frm.txt日付From.Text = "20261105";
+            Frm.txt日付To.Text = "20261120";
+            subClick("lbl年月");
+            Assert.Equal(new[] { "202611", "202611" }, new[] { Frm.txt日付From.Text, Frm.txt日付To.Text });
+            subClick("lbl年月");
+            Assert.Equal(new[] { "20261101", "20261130" }, new[] { Frm.txt日付From.Text, Frm.txt日付To.Text });
+        }
+
+        [Theory]
+        [InlineData("1", "本店")]
+        [InlineData("9", "マスタ未登録です")]
+        public void CodeBox_LeftShowsTheMasterName(string strCode, string strName)
+        {
+            subSignIn("1");
+            Frm.txt店舗From.Text = strCode;
+            typeof(Control).GetMethod("OnLostFocus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Frm.txt店舗From, new object[] { EventArgs.Empty });
+            Assert.Equal(strName, Frm.lbl店舗NmFrom.Text);
+            Assert.Same(Frm.txt店舗From, Member("mTxtBox"));
+        }
+
+        [Theory]
+        [InlineData("20300101", 15)]
+        [InlineData("abc", 20)]
+        public void Aggregate_NoRowsOrDatabaseError_ShowsMessageAndGivesNothing(string strSlip, int intMsg)
+        {
+            subSignIn("1");
+            ((TextBox)Member("txt伝票番号From")).Text = strSlip;
+            Assert.False(fncGet_Exec());
+            Assert.Equal(1, mintMsgBox);
+            Assert.Equal(fncMsg(intMsg), ModMT0708_Main.gobjCommDB.mstrMsg_1);
+            Assert.Equal(0, ModMT0708_Main.gdtbMain.Rows.Count);
+        }
     }
 }
