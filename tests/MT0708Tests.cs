@@ -277,5 +277,107 @@ namespace MT0708.Tests
             Assert.Equal(fncMsg(intMsg), ModMT0708_Main.gobjCommDB.mstrMsg_1);
             Assert.Equal(0, ModMT0708_Main.gdtbMain.Rows.Count);
         }
+
+        private string[] fncCSV(int intRbnFlag, int int下代表示)
+        {
+            string strFile = Path.Combine(mstrDir, "csv" + intRbnFlag + int下代表示 + ".csv");
+            File.Delete(strFile);
+            subSignIn("1");
+            Frm.rbnメーカー.Checked = intRbnFlag == 2;
+            ModMT0708_Main.gintIni下代表示 = int下代表示;
+            mstrSaveFile = strFile;
+            Frm.CntFP.mcntFPbtnKey[6].PerformClick();
+            Assert.Equal(fncMsg(27), Frm.CntFP.mcntFPstrMsg);
+            Assert.Equal(mstrDir, ModMT0708_Main.gstrIniCSV_WRITE_PATHLast);
+            Assert.Equal("3,5,6,7,8", fncKeysOn());
+            return File.ReadAllLines(strFile, Encoding.GetEncoding("shift_jis"));
+        }
+
+        [Fact]
+        public void CSV_F6_PerDepartmentWithCosts()
+        {
+            string[] strLine = fncCSV(1, 1);
+            Assert.Equal("棚卸集計表(MT0708)", strLine[0]);
+            Assert.Equal("店舗,店舗名称,部門,部門名称,買取商品数量,買取商品原価,買取商品売価,委託商品数量,委託商品原価,委託商品売価,棚卸合計数量,棚卸合計原価,棚卸合計売価,", strLine[1]);
+            Assert.Equal("1,本店,10,食品,5,360,570,2,400,600,7,760,1170,", strLine[2]);
+            Assert.Equal(7, strLine.Length);
+        }
+
+        [Fact]
+        public void CSV_F6_PerMakerWithoutCosts()
+        {
+            string[] strLine = fncCSV(2, 0);
+            Assert.Equal("店舗,店舗名称,メーカー,メーカー名称,買取商品数量,買取商品売価,委託商品数量,委託商品売価,棚卸合計数量,棚卸合計売価,", strLine[1]);
+            Assert.Equal("1,本店,100,甲社,6,650,0,0,6,650,", strLine[2]);
+            Assert.Equal("2,駅前店,100,甲社,0,0,4,600,4,600,", strLine[4]);
+        }
+
+        [Theory]
+        [InlineData(6, null, 21)]
+        [InlineData(5, null, 21)]
+        [InlineData(6, "readonly.csv", 22)]
+        [InlineData(5, "readonly.PDF", 23)]
+        public void Output_CancelledOrReadOnly_ShowsMessage(int intKey, string strFile, int intMsg)
+        {
+            if (strFile != null)
+            {
+                mstrSaveFile = Path.Combine(mstrDir, strFile);
+                if (File.Exists(mstrSaveFile))
+                {
+                    File.SetAttributes(mstrSaveFile, FileAttributes.Normal);
+                }
+                File.WriteAllText(mstrSaveFile, "");
+                File.SetAttributes(mstrSaveFile, FileAttributes.ReadOnly);
+            }
+            subSignIn("1");
+            Frm.CntFP.mcntFPbtnKey[intKey].PerformClick();
+            Assert.Equal(fncMsg(intMsg), Frm.CntFP.mcntFPstrMsg);
+            if (strFile != null)
+            {
+                Assert.Equal(0, new FileInfo(mstrSaveFile).Length);
+            }
+        }
+
+        private static string fncPdfText(string strFile)
+        {
+            Process prc = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + strFile + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+            string strText = prc.StandardOutput.ReadToEnd();
+            prc.WaitForExit();
+            return strText;
+        }
+
+        [Fact]
+        public void PDF_F5_WritesTheReport()
+        {
+            mstrSaveFile = Path.Combine(mstrDir, "report.PDF");
+            File.Delete(mstrSaveFile);
+            subSignIn("1");
+            Frm.CntFP.mcntFPbtnKey[5].PerformClick();
+            Assert.Equal(fncMsg(29), Frm.CntFP.mcntFPstrMsg);
+            string strText = fncPdfText(mstrSaveFile);
+            Assert.Contains("棚卸集計表", strText);
+            Assert.Contains("棚卸合計売価", strText);
+            Assert.Matches(@"1 本店 +10 食品 +5 +360 +570 +2 +400 +600 +7 +760 +1,170", strText);
+            Assert.Matches(@"2 駅前店 +30 マスタ未登録です +1 ", strText);
+        }
+
+        [Fact]
+        public void Print_F3_PrintsTheReport()
+        {
+            string strOut = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            Directory.CreateDirectory(strOut);
+            DateTime dtmStart = DateTime.Now.AddSeconds(-1);
+            subSignIn("1");
+            Frm.CntFP.mcntFPbtnKey[3].PerformClick();
+            Assert.Equal("3,5,6,7,8", fncKeysOn());
+            string strText = "";
+            for (int i = 0; i < 60 && !strText.Contains("駅前店"); i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                strText = string.Concat(new DirectoryInfo(strOut).GetFiles("*.pdf").Where(f => f.LastWriteTime >= dtmStart).Select(f => fncPdfText(f.FullName)));
+            }
+            Assert.Matches(@"1 本店 +10 食品 +5 +360 +570", strText);
+            Assert.Contains("駅前店", strText);
+        }
     }
 }
