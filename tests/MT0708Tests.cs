@@ -181,10 +181,25 @@ namespace MT0708.Tests
         }
 
         [Fact]
-        public void Back_F8_EndsTheProgram()
+        public void Back_F8_EndsTheProgramAndSavesTheIni()
         {
-            Frm.CntFP.mcntFPbtnKey[8].PerformClick();
-            Assert.True(Frm.IsDisposed);
+            string strIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MT0708.ini");
+            DateTime dtmStart = DateTime.Now.AddSeconds(-1);
+            // the answering timer would close the program's own window
+            mtmrAnswer.Stop();
+            Timer tmr = new Timer { Interval = 100 };
+            tmr.Tick += (s, e) =>
+            {
+                tmr.Stop();
+                mFrmMT0708 frm = Application.OpenForms.OfType<mFrmMT0708>().Single(f => f != Frm);
+                frm.CntHP.mcntHP_txtTANTO.Text = "1";
+                subKey(frm.CntHP.mcntHP_txtTANTO, Keys.Enter);
+                frm.CntFP.mcntFPbtnKey[8].PerformClick();
+            };
+            tmr.Start();
+            ModMT0708_Main.Main();
+            Assert.True(File.GetLastWriteTime(strIni) >= dtmStart);
+            Assert.Contains("担当者=1", File.ReadAllLines(strIni));
         }
 
         [Fact]
