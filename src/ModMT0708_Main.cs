@@ -31,7 +31,7 @@ namespace MT0708
         public static Frm集計明細.udtPara明細[] gpara明細明細;
         public static Frm集計明細.udtParaソート[] gparaソート明細;
         public static int gintRbnFlag;
-        public static DataTable gDBTableM = new DataTable();
+        public static DataTable gDBTableM;
         public static DataTable gdtbMain;
         public static DataTable gdtbTenpo;
         public static DataTable gdtbBumon;

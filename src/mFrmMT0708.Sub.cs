@@ -36,7 +36,6 @@ namespace MT0708
             CntHP.mcntHP_NAME[0] = ModMT0708_Main.gHeaderTitle;
             CntHP.mcntHP_NAME[1] = ModMT0708_Main.gstrPGMID;
             CntHP.mcntHP_NAME[2] = DateTime.Today.ToString("yyyy/MM/dd");
-            mTxtBox = txt日付From;
             subHome_Key_Down(1);
         }
 
