@@ -89,7 +89,7 @@ namespace MT0708
 
         /// <summary>
         /// Header, function panel and the condition rows (date, store, department, maker, slip
-        /// number, options, 部門/メーカー). Only the labels that the jobs use are created.
+        /// number, options, 部門/メーカー). Only the labels that the form uses are created.
         /// </summary>
         private void InitializeComponent()
         {
