@@ -9,7 +9,7 @@ namespace CntHP
     public class mCntHP : UserControl
     {
         public string[] mcntHP_NAME = new string[10];
-        public readonly TextBox mcntHP_txtTANTO = new TextBox();
+        public readonly TextBox mcntHP_txtTANTO = new NnsTextBox.NnsTextBox();
         private readonly Label[] mlblHP = new Label[10];
 
         /// <summary>Raised when Enter is pressed in the staff code; mcntHP_NAME[8] holds the code.</summary>
@@ -29,7 +29,6 @@ namespace CntHP
             Controls.Add(new Label { Text = "担当者", Left = 230, Top = 15, AutoSize = true, ForeColor = Color.White });
             mcntHP_txtTANTO.SetBounds(290, 12, 90, 20);
             mcntHP_txtTANTO.MaxLength = 10;
-            mcntHP_txtTANTO.KeyPress += (s, e) => e.Handled = !char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar);
             mcntHP_txtTANTO.KeyDown += mcntHP_txtTANTO_KeyDown;
             Controls.Add(mcntHP_txtTANTO);
         }

@@ -6,7 +6,7 @@ namespace FrmPassWord
     public class mFrmPassWord : Form
     {
         public int mintPassWord;
-        private readonly TextBox mtxtPassWord = new TextBox();
+        private readonly TextBox mtxtPassWord = new NnsTextBox.NnsTextBox();
 
         public mFrmPassWord()
         {
@@ -17,7 +17,6 @@ namespace FrmPassWord
             mtxtPassWord.SetBounds(10, 10, 200, 20);
             mtxtPassWord.PasswordChar = '*';
             mtxtPassWord.MaxLength = 9;
-            mtxtPassWord.KeyPress += (s, e) => e.Handled = !char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar);
             mtxtPassWord.KeyDown += mtxtPassWord_KeyDown;
             Controls.Add(mtxtPassWord);
             VisibleChanged += (s, e) => { mtxtPassWord.Text = ""; mtxtPassWord.Focus(); };
